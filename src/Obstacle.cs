@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Carries no logic.
+/// </summary>
+public class Obstacle : MonoBehaviour {
+
+}

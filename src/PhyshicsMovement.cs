@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Carries no logic.
+/// </summary>
+public class PhyshicsMovement : MonoBehaviour {
+}
