@@ -5,6 +5,10 @@ public class GoalArea : MonoBehaviour {
 
 	public CollisionPoint[] collisionPoints;
 	private GameObject vehicle;
+	/// <summary>
+	/// Guards against pushing victory once per frame in the goal.
+	/// </summary>
+	private bool victoryCoroutineStarted = false;
 
 	void Start () {
 		vehicle = GameObject.FindGameObjectWithTag("VEHICLE");
@@ -27,11 +31,11 @@ public class GoalArea : MonoBehaviour {
 
 		if (vehicleInGoal)
 		{
-			if (vehicle.rigidbody.velocity.magnitude < 5.0f)
+			if (vehicle.rigidbody.velocity.magnitude < 5.0f && !victoryCoroutineStarted)
 			{
-				// Starts a new coroutine each frame the condition holds, so victory can be pushed
-				// more than once.
+				// Started once, so victory is pushed a single time.
 				StartCoroutine(WaitAndSetVictory());
+				victoryCoroutineStarted = true;
 			}
 		}
 	}

@@ -25,6 +25,7 @@ public class Vehicle : MonoBehaviour {
 	public AnimState animSate;
 	
 	private bool doorOpened = false;
+	private int checkPointCount = 0;
 	
 	/// <summary>
 	/// The door animator starts frozen at speed 0 until the door opens.
@@ -134,12 +135,16 @@ public class Vehicle : MonoBehaviour {
 		Singleton<GameManager>.Instance.stateManager.PushState(Singleton<GameManager>.Instance.gameStates.defeat);
 	}
 	
+	/// <summary>
+	/// Counts the checkpoints the taxi has passed.
+	/// </summary>
 	public void PassCheckPoint()
 	{
+		checkPointCount++;
 	}
 
 	public int GetCheckPointCount()
 	{
-		return 0;
+		return checkPointCount;
 	}
 }
