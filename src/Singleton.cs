@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Instance is the scene's one, or a new GameObject holding it; either is kept across level loads.
+/// Instance is the scene's one, or a new GameObject holding it; either keeps itself across level
+/// loads as it awakes.
 /// </summary>
 public class Singleton<T> : MonoBehaviour where T : MonoBehaviour {
 	
@@ -18,7 +19,6 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour {
 				{
 					instance = new GameObject(typeof(T).Name).AddComponent<T>();
 				}
-				DontDestroyOnLoad(instance.gameObject);
 			}
 			return instance;
 		}
