@@ -67,8 +67,9 @@ namespace UnityEngine
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			var copy = Instantiate(original);
-			Owner(copy).transform.position = position;
-			Owner(copy).transform.rotation = rotation;
+			var root = Owner(copy).transform;
+			root.position = position;
+			root.rotation = rotation;
 			return copy;
 		}
 
