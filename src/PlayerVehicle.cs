@@ -16,7 +16,7 @@ public class PlayerVehicle : MonoBehaviour {
 	private const float MAX_STEER_ANG = 2800.0f;
 	
 	private const float STEER_ADJUSTMENT_FACTOR = 0.05f;
-	private const float BREAK_TIME = 1f;
+	private const float BRAKE_TIME = 1f;
 	
 	/// <summary>
 	/// Wheel Collider instance in this gameobject.
@@ -119,9 +119,9 @@ public class PlayerVehicle : MonoBehaviour {
 			// The sign and size of the accumulated wheel rotation are split. The size is capped at
 			// MAX_STEER_ANG, so the wheel angle is at most 2800 * 0.05 = 140 degrees.
 			float sign = Mathf.Sign(-Singleton<GameManager>.Instance.acumWheelRotation);
-			float tenPercent = Mathf.Abs(Singleton<GameManager>.Instance.acumWheelRotation);
+			float wheelRotationSize = Mathf.Abs(Singleton<GameManager>.Instance.acumWheelRotation);
 			float maxsteer = (rigidbody.velocity.magnitude > 5) ? MAX_STEER_ANG : MAX_STEER_ANG;
-			float setAngle = sign * Mathf.Clamp(tenPercent, 0, maxsteer);
+			float setAngle = sign * Mathf.Clamp(wheelRotationSize, 0, maxsteer);
 			
 			// Rolling forward (rpm >= 0) steers the front wheels and gives the rear wheels 0.5 s
 			// to ease back to zero. Rolling backward steers the rear wheels the opposite way and
@@ -200,17 +200,17 @@ public class PlayerVehicle : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Halves velocity every frame for BREAK_TIME seconds, then zeroes it and restores the front
-	/// brake torque. Dividing by a BREAK_TIME of 1 leaves the values unchanged.
+	/// Halves velocity every frame for BRAKE_TIME seconds, then zeroes it and restores the front
+	/// brake torque. Dividing by a BRAKE_TIME of 1 leaves the values unchanged.
 	/// </summary>
 	private IEnumerator BrakeRoutine()
 	{
 		float elapsedTime = 0;
-		while(elapsedTime < BREAK_TIME)
+		while(elapsedTime < BRAKE_TIME)
 		{
-			elapsedTime += Time.deltaTime /BREAK_TIME;
-			FrontLeftWheel.brakeTorque += 0.25f * (Time.deltaTime /BREAK_TIME);
-			FrontRightWheel.brakeTorque += 0.25f * (Time.deltaTime /BREAK_TIME);
+			elapsedTime += Time.deltaTime /BRAKE_TIME;
+			FrontLeftWheel.brakeTorque += 0.25f * (Time.deltaTime /BRAKE_TIME);
+			FrontRightWheel.brakeTorque += 0.25f * (Time.deltaTime /BRAKE_TIME);
 			
 			rigidbody.velocity *= 0.5f;
 			yield return null;
