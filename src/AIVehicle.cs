@@ -67,16 +67,16 @@ public class AIVehicle : MonoBehaviour
             }
         }
 
-        WayPoint currentWaypoint = wayPointTransform[closestIndex].gameObject.GetComponent<WayPoint>();
-        WayPoint start = currentWaypoint;
+        WayPoint waypoint = wayPointTransform[closestIndex].gameObject.GetComponent<WayPoint>();
+        WayPoint start = waypoint;
         // Follows next links until the chain ends or returns to the first, so a closed loop is
         // added once.
         do
         {
-            waypoints.Add(currentWaypoint.transform);
-            currentWaypoint = currentWaypoint.next;
+            waypoints.Add(waypoint.transform);
+            waypoint = waypoint.next;
         }
-        while (currentWaypoint != null && currentWaypoint != start);
+        while (waypoint != null && waypoint != start);
     }
 
     /// <summary>
