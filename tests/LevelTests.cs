@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The level jobs 12 to 27: GameManager.LoadLevel, frames stepped, keys held, trigger and collision
+/// The levels: GameManager.LoadLevel, frames stepped, keys held, trigger and collision
 /// messages sent as the engine sends them.
 /// </summary>
 public class LevelTests : GameTest {

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The menu jobs 1 to 11: windows opened from prefabs, clicks sent as the engine sends them.
+/// The menus: windows opened from prefabs, clicks sent as the engine sends them.
 /// </summary>
 public class MenuTests : GameTest {
 	
